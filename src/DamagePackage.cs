@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public struct DamagePackage
+{
+    public int           Damage;
+    public GameObject    Owner;
+}

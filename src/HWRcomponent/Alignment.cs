@@ -1,0 +1,13 @@
+namespace HWRcomponent
+{
+    public enum Alignment
+    {
+        None,
+        LeftTop,
+        RightTop,
+        LeftBot,
+        RightBot,
+        MiddleTop,
+        MiddleBot
+    }
+}

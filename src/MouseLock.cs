@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public static class MouseLock
+{
+	private static bool mouseLocked;
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public enum TargetBehavior
+{
+    Static,
+    Moving,
+    Flying
+}
