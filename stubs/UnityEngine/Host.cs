@@ -24,11 +24,10 @@ namespace UnityEngine
         static Action<int> build;
         static int frame;
 
-        /// <summary>A fresh run: no saved settings, normal time, scene 0 built by the host's builder.</summary>
+        /// <summary>A run: normal time, scene 0 built by the host's builder.</summary>
         public static void Start(Action<int> sceneBuilder, bool android)
         {
             build = sceneBuilder;
-            PlayerPrefs.DeleteAll();
             Time.timeScale = 1;
             Application.platform = android ? RuntimePlatform.Android : RuntimePlatform.LinuxPlayer;
             Load(0);
