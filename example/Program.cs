@@ -63,8 +63,9 @@ public static class Program
         }
     }
 
-    /// <summary>The scene, then each active text and sprite: NAME "text", NAME, or NAME=sprite where the sprite is another.</summary>
-    static string Shown() => "scene " + Application.loadedLevel + ":" + string.Concat(Host.objects.Where(o => o.activeInHierarchy).Select(o =>
+    /// <summary>The scene, then each active text and sprite that a camera sees: NAME "text", NAME, or NAME=sprite
+    /// where the sprite is another.</summary>
+    static string Shown() => "scene " + Application.loadedLevel + ":" + string.Concat(Host.objects.Where(o => o.activeInHierarchy && OnScreen(o) != null).Select(o =>
         o.GetComponent<TextMesh>() is TextMesh text ? "  " + o.name + " \"" + text.text + "\""
         : o.GetComponent<SpriteRenderer>() is SpriteRenderer art ? "  " + o.name + (art.sprite == null || art.sprite.name == o.name ? "" : "=" + art.sprite.name)
         : ""));

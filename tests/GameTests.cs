@@ -200,7 +200,7 @@ public class GameTests
         Assert.Contains("TimerDisplay \"97\"", run[7]);
         Assert.Contains("InsideCamera", run[8]);
         Assert.DoesNotContain("InsideCamera", run[9] + run[11]);
-        Assert.Contains("scene 2:  Names=l1  TimerDisplay \"\"", run[12]);
+        Assert.Contains("scene 2:  TimerDisplay \"\"", run[12]);
         Assert.Equal(1, Time.timeScale);
     }
 
