@@ -67,6 +67,7 @@ public class GameTests
         Assert.Contains("AdMob: show banner\nFlurry: start session FLURRY_API_KEY\nAndroid com.unity.exitdialog.MainActivity.instance()\nAndroid com.unity.exitdialog.MainActivity.CreateExitDialog()", android[0]);
         Assert.Contains("AdMob: show interstitial\nAndroid com.unity.exitdialog.MainActivity.ShowExitDialog()", android[1]);
         Assert.Contains("AdMob: show interstitial", android[5]);
+        Assert.Equal(0, PlayerPrefs.GetInt("ad_flag"));
         Assert.Contains("Flurry: log event End Of Session\nFlurry: end session", android[6]);
         var desktop = Run("key Escape");
         Assert.DoesNotContain("AdMob", desktop[0] + desktop[1]);
@@ -88,7 +89,7 @@ public class GameTests
         Assert.DoesNotContain("Lock3", run[1]);
         Assert.Contains("Pointer", run[2]);
         Assert.Equal(At("Level3").x, At("Pointer").x, 3);
-        Assert.Equal(Quaternion.LookRotation(Vector3.forward, Vector3.zero - new Vector3(-4, 0, 0)).up.x, GameObject.Find("Pointer").transform.rotation.up.x);
+        Assert.Equal(1, GameObject.Find("Pointer").transform.rotation.up.x);
         Assert.Contains("scene 4:", Run("click Play; click Level3; click Select", false, ("levels", 3))[3]);
     }
 
