@@ -161,8 +161,9 @@ public static class Program
         plane.tag = "Body";
         plane.AddComponent<AudioSource>();
         plane.AddComponent<FlightSystem>();
-        plane.AddComponent<Detection>().Destroyed = Make("Explosion", 0, 0);
-        Host.objects.Remove(plane.GetComponent<Detection>().Destroyed);
+        var explosion = Make("Explosion", 0, 0);
+        Host.objects.Remove(explosion);
+        plane.AddComponent<Detection>().Destroyed = explosion;
         Make("Wall", 0, 0, 6, null, 5).tag = "Walls";
         game.TotalRings = 3;
         for (int i = 1; i <= game.TotalRings; i++)

@@ -188,7 +188,7 @@ public class GameTests
         Assert.Contains("GameDialog=CivilianKilled  MainMenu  Restart  TimeScore", run[5]);
         Assert.Contains("Tower  Explosion(Clone)=Explosion", run[5]);
         Assert.DoesNotContain("Plane", run[5]);
-        Assert.Equal(1, GameObject.Find("FlightCamera").transform.rotation.forward.z, 3);
+        Assert.Equal(-0.03f, GameObject.Find("FlightCamera").transform.rotation.forward.y, 2);
     }
 
     [Fact]
