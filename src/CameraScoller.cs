@@ -10,6 +10,8 @@ public class CameraScoller : MonoBehaviour {
 	Vector2 Deltaposition;
 	Vector2 offset=new Vector2();
 	Vector3 currentposition;
+	// Set when a press begins inside the rectangle: only such a press pans.
+	bool isDragging;
 	public float MaxoffsetX;
 	public float MinOffsetX;
 
@@ -31,7 +33,8 @@ public class CameraScoller : MonoBehaviour {
 				Touch touch=Input.GetTouch(i);
 				if(touch.phase==TouchPhase.Began)
 				{
-					if(checkInside(new Vector2(touch.position.x,touch.position.y)))
+					isDragging=checkInside(new Vector2(touch.position.x,touch.position.y));
+					if(isDragging)
 					{
 						startposition=new Vector2(touch.position.x,touch.position.y);
 						// Drags are measured from where the press began, so the camera's position
@@ -41,7 +44,7 @@ public class CameraScoller : MonoBehaviour {
 				}
 				if(touch.phase==TouchPhase.Moved)
 				{
-					if(checkInside(new Vector2(touch.position.x,touch.position.y)))
+					if(isDragging&&checkInside(new Vector2(touch.position.x,touch.position.y)))
 					{
 						Deltaposition=new Vector2(touch.position.x,touch.position.y)-startposition;
 						Debug.Log(Deltaposition);
@@ -56,7 +59,8 @@ public class CameraScoller : MonoBehaviour {
 		{ 
 			if(Input.GetMouseButtonDown(0))
 			{
-				if(checkInside(new Vector2(Input.mousePosition.x,Input.mousePosition.y)))
+				isDragging=checkInside(new Vector2(Input.mousePosition.x,Input.mousePosition.y));
+				if(isDragging)
 				{
 					startposition=new Vector2(Input.mousePosition.x,Input.mousePosition.y);
 					currentposition=transform.position;
@@ -64,7 +68,7 @@ public class CameraScoller : MonoBehaviour {
 			}
 			if(Input.GetMouseButton(0))
 			{
-				if(checkInside(new Vector2(Input.mousePosition.x,Input.mousePosition.y)))
+				if(isDragging&&checkInside(new Vector2(Input.mousePosition.x,Input.mousePosition.y)))
 				{
 					Deltaposition=new Vector2(Input.mousePosition.x,Input.mousePosition.y)-startposition;
 					moveCamera(-Deltaposition);

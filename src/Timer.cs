@@ -70,7 +70,7 @@ public class Timer : MonoBehaviour {
 
 	public void Decrement(float t){
 		this.start -= t;
-		if (this.start < 0){
+		if (this.start > Time.timeSinceLevelLoad){
 			this.reset ();
 		}
 	}

@@ -108,6 +108,8 @@ public class GameTests
     [InlineData("drag Level5 200 0", false, 0)]
     [InlineData("drag Level1 0 -200", false, 0)]
     [InlineData("drag Level5 0 -200", false, 0)]
+    [InlineData("drag Level5 -200 0; drag Level9 -200 0", false, 2)]
+    [InlineData("drag Level5 -200 0; drag Level9 -200 0", true, 2)]
     public void DragInsideTheRectanglePansTheCamera(string drag, bool android, float x)
     {
         Run("click Play; " + drag, android);
@@ -178,6 +180,9 @@ public class GameTests
         Assert.Contains("TimerDisplay \"1\"", run[3]);
         Assert.Contains("GameDialog=ThiefEscaped  MainMenu  Restart  TimeScore \"100 Sec\"  MoneyScore \"0\"", run[4]);
         Assert.DoesNotContain("GameDialog", run[5]);
+        var timer = GameObject.Find("TimerGame").GetComponent<Timer>();
+        timer.Decrement(10);
+        Assert.Equal(10, timer.GetElapsedTime());
     }
 
     [Fact]
