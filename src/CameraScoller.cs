@@ -88,10 +88,10 @@ public class CameraScoller : MonoBehaviour {
 		return rect.Contains(temp);
 	
 	}
-	void moveCamera(Vector2 temp)
+	void moveCamera(Vector2 movement)
 	{	
 		Debug.Log("move");
-		offset=new Vector2(temp.x,temp.y);
+		offset=new Vector2(movement.x,movement.y);
 
 		// Example: dragging 100 px left gives a delta of -100, negated to 100, so x moves
 		// 100/20*0.2 = 1 unit past the base, clamped to the limits. y stays fixed at 1.

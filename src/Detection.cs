@@ -5,28 +5,28 @@ public class Detection : MonoBehaviour {
 		public GameObject  Destroyed;
 		AudioClip clip;
 		AudioSource audiosource;
-		bool iSCollided;
+		bool isCollided;
 		void Start()
 		{
-		 		iSCollided=false;
+		 		isCollided=false;
 				clip=(AudioClip)Resources.Load("Sounds/CoinGrab",typeof(AudioClip));
 
 		}
 		void OnCollisionStay(Collision collision)
 		{
 				// Contact between "Body" and anything not tagged "Points" or "Walls" ends the run
-				// once. iSCollided and the break stop a second explosion in the same frame.
+				// once. isCollided and the break stop a second explosion in the same frame.
 				foreach (ContactPoint contact in collision.contacts) {
 					  	
 						if(contact.thisCollider.tag=="Body"&&contact.otherCollider.tag!="Points"&&!GameController.isGameover)
 						{
-								if((contact.otherCollider.tag!="Walls")&&!iSCollided)
+								if((contact.otherCollider.tag!="Walls")&&!isCollided)
 								{
-										GameObject sb=((GameObject)Instantiate(Destroyed,transform.position,transform.rotation));
-										GameObject.Find("FlightCamera").transform.LookAt(sb.transform);
+										GameObject explosion=((GameObject)Instantiate(Destroyed,transform.position,transform.rotation));
+										GameObject.Find("FlightCamera").transform.LookAt(explosion.transform);
 										GameObject.Find("FlightCamera").GetComponent<GameController>().GameOverMessage(3);
 										Destroy(transform.gameObject);
-										iSCollided=true;
+										isCollided=true;
 										break;
 								}
 						}

@@ -30,7 +30,7 @@ public class GameController : MonoBehaviour {
     public AudioClip TouchSound;
     public AudioClip Fail;
     public AudioClip Win;
-    Timer t;
+    Timer timer;
     bool showads = false;
     GameObject Siren;
     bool sirenPlayed;
@@ -46,11 +46,11 @@ public class GameController : MonoBehaviour {
     public static bool Timesup;
     public int TotalRings;
     public TextMesh ringsText;
-    int remainingRings;
+    int ringsPassed;
     
     void Start()
     {
-        remainingRings = 0;
+        ringsPassed = 0;
         Vocal = (AudioClip)Resources.Load("Sounds/Vocal", typeof(AudioClip));
         GamePlaySound = (AudioClip)Resources.Load("Sounds/GP", typeof(AudioClip));
         transform.GetComponent<AudioSource>().playOnAwake = false;
@@ -96,10 +96,10 @@ public class GameController : MonoBehaviour {
     }
     void Update()
     {
-        // Score increments remainingRings once per ring passed. The level is won when it reaches
+        // Score increments ringsPassed once per ring passed. The level is won when it reaches
         // TotalRings. The isGameover check keeps GameOverMessage from firing every frame.
-        ringsText.text = remainingRings + " / " + TotalRings;
-        if (TotalRings == remainingRings && !isGameover)
+        ringsText.text = ringsPassed + " / " + TotalRings;
+        if (TotalRings == ringsPassed && !isGameover)
         {
             GameOverMessage(2);
         }
@@ -193,9 +193,9 @@ public class GameController : MonoBehaviour {
     void CreateTimer()
     {
         GameObject gameTimer = new GameObject("TimerGame");
-        t = gameTimer.AddComponent<Timer>();
-        t.SetTimeDuration(100f);
-        t.Start();
+        timer = gameTimer.AddComponent<Timer>();
+        timer.SetTimeDuration(100f);
+        timer.Start();
     }
     void GamePause()
     {
@@ -257,7 +257,7 @@ public class GameController : MonoBehaviour {
             isGameover = true;
             Timesup=true;
             showads = true;
-            t.pause();
+            timer.pause();
             LooseSound();
             
         }
@@ -266,7 +266,7 @@ public class GameController : MonoBehaviour {
             StartCoroutine(GameComplete());
             isGameover = true;
             showads = true;
-            t.pause();
+            timer.pause();
             WinningSound();
            
         }
@@ -275,7 +275,7 @@ public class GameController : MonoBehaviour {
             StartCoroutine(CivilianKilled());
             isGameover = true;
             showads = true;
-            t.pause();
+            timer.pause();
             LooseSound();
             
         }
@@ -310,7 +310,7 @@ public class GameController : MonoBehaviour {
         yield return new WaitForSeconds(4.0f);
         Debug.Log("temp");
         Gamedialoge.SetActive(true);
-        t.pause();
+        timer.pause();
         // Unlocks the next level only on the first win of the newest level. Example: the first
         // level (scene 2) turns levels 1 into 2. Replaying it later changes nothing.
         if (PlayerPrefs.GetInt("levels") <= Application.loadedLevel - 1)
@@ -336,7 +336,7 @@ public class GameController : MonoBehaviour {
     IEnumerator CivilianKilled()
     {
         yield return new WaitForSeconds(2.0f);
-        t.pause();
+        timer.pause();
         Debug.Log("temp");
         Gamedialoge.SetActive(true);
         Gamedialoge.GetComponent<SpriteRenderer>().sprite = civilianKilled;
@@ -370,6 +370,6 @@ public class GameController : MonoBehaviour {
     public void Score()
     {
         // Detection calls this through SendMessage each time a ring is passed.
-        remainingRings++;
+        ringsPassed++;
     }
 }

@@ -79,33 +79,33 @@ public class LevelSelectionSceneScript : MonoBehaviour {
     {
         audio.PlayOneShot(sound_touch);
     }
-    public void CheckLevelLocked(int temp)
+    public void CheckLevelLocked(int pictureIndex)
     {
         audio.PlayOneShot(sound_touch);
-        if (temp < unlockedLevels)
+        if (pictureIndex < unlockedLevels)
         {
             if (Application.platform == RuntimePlatform.Android && !Application.isEditor)
             {
-                FlurryAgent.Instance.logEvent("selectedLevel" + temp);
+                FlurryAgent.Instance.logEvent("selectedLevel" + pictureIndex);
             } 
             // Picture index i is level i+1 and scene i+2, because scenes 0 and 1 are the menus.
             // Index 0 saves level 1 and loads scene 2.
-            PlayerPrefs.SetInt("level", temp + 1);
+            PlayerPrefs.SetInt("level", pictureIndex + 1);
             PlayerPrefs.Save();
             loading.SetActive(true);
-            Application.LoadLevel(temp + 2);
+            Application.LoadLevel(pictureIndex + 2);
         }
         else
         {
-            Debug.Log(temp);
+            Debug.Log(pictureIndex);
         }
     }
 
-    public void LevelLockDisplay(int temp)
+    public void LevelLockDisplay(int unlockedCount)
     {
         // Shows every lock from index unlockedLevels onward. With 3 unlocked, locks 3 and up are
         // active.
-        for (int i = temp; i < Locks.Length; i++)
+        for (int i = unlockedCount; i < Locks.Length; i++)
         {
             Locks[i].SetActive(true);
         }

@@ -175,9 +175,9 @@ public class Throttle : MonoBehaviour
 		}
 	}
 
-	private void MouseMoveEvent (Vector3 temp1)
+	private void MouseMoveEvent (Vector3 pointerPosition)
 	{    
-		Vector3 newPos = new Vector3 (74, temp1.y, worldposition.z);
+		Vector3 newPos = new Vector3 (74, pointerPosition.y, worldposition.z);
 		finalPosition =controllerCamera.ScreenToWorldPoint (newPos).y+offset;
 		throttle.transform.localPosition = new Vector3 (throttle.transform.localPosition.x,finalPosition,throttle.transform.localPosition.z);
 		limit = Mathf.Clamp (throttle.transform.localPosition.y, minlimit, Maxlimit);
