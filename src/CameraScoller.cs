@@ -33,10 +33,10 @@ public class CameraScoller : MonoBehaviour {
 				Touch touch=Input.GetTouch(i);
 				if(touch.phase==TouchPhase.Began)
 				{
-					isDragging=checkInside(new Vector2(touch.position.x,touch.position.y));
+					isDragging=checkInside(touch.position);
 					if(isDragging)
 					{
-						startposition=new Vector2(touch.position.x,touch.position.y);
+						startposition=touch.position;
 						// Drags are measured from where the press began, so the camera's position
 						// at that moment is the base and moves don't build up frame by frame.
 						currentposition=transform.position;
@@ -44,9 +44,9 @@ public class CameraScoller : MonoBehaviour {
 				}
 				if(touch.phase==TouchPhase.Moved)
 				{
-					if(isDragging&&checkInside(new Vector2(touch.position.x,touch.position.y)))
+					if(isDragging&&checkInside(touch.position))
 					{
-						Deltaposition=new Vector2(touch.position.x,touch.position.y)-startposition;
+						Deltaposition=touch.position-startposition;
 						Debug.Log(Deltaposition);
 						moveCamera(-Deltaposition);
 					}
@@ -84,14 +84,13 @@ public class CameraScoller : MonoBehaviour {
 	bool checkInside(Vector2 mouseposition)
 	{
 		// Input positions have their origin at bottom-left, so y is flipped to match the Rect.
-		Vector2 temp=new Vector2(mouseposition.x,Screen.height-mouseposition.y);
-		return rect.Contains(temp);
+		return rect.Contains(new Vector2(mouseposition.x,Screen.height-mouseposition.y));
 	
 	}
 	void moveCamera(Vector2 movement)
 	{	
 		Debug.Log("move");
-		offset=new Vector2(movement.x,movement.y);
+		offset=movement;
 
 		// Example: dragging 100 px left gives a delta of -100, negated to 100, so x moves
 		// 100/20*0.2 = 1 unit past the base, clamped to the limits. y stays fixed at 1.

@@ -22,7 +22,7 @@ public class Detection : MonoBehaviour {
 						{
 								if((contact.otherCollider.tag!="Walls")&&!isCollided)
 								{
-										GameObject explosion=((GameObject)Instantiate(Destroyed,transform.position,transform.rotation));
+										GameObject explosion=(GameObject)Instantiate(Destroyed,transform.position,transform.rotation);
 										GameObject.Find("FlightCamera").transform.LookAt(explosion.transform);
 										GameObject.Find("FlightCamera").GetComponent<GameController>().GameOverMessage(3);
 										Destroy(transform.gameObject);

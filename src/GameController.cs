@@ -65,7 +65,7 @@ public class GameController : MonoBehaviour {
         Siren = GameObject.Find("Siren");
         // Win and lose sounds index sirensource[1], so this object needs at least two
         // AudioSources.
-        sirensource = (AudioSource[])transform.GetComponents<AudioSource>();
+        sirensource = transform.GetComponents<AudioSource>();
         MoneyScore.anchor=TextAnchor.MiddleLeft;
         TimeScore.anchor=TextAnchor.MiddleLeft;
         MoneyScore.characterSize = 13;
@@ -80,8 +80,7 @@ public class GameController : MonoBehaviour {
     {
         Sp = GameObject.Find("Names").GetComponent<SpriteRenderer>();
         // Level scenes start at 2, so the first level (scene 2) loads "Names/l1".
-        Sprite tempsprite = (Sprite)Resources.Load("Names/l"+(Application.loadedLevel-1),typeof(Sprite));
-        Sp.sprite = tempsprite;
+        Sp.sprite = (Sprite)Resources.Load("Names/l"+(Application.loadedLevel-1),typeof(Sprite));
         // Slides the level title in over 2.5 s. iTween then calls MoveBack on this object, which
         // slides it out to x 20.9.
         iTween.MoveTo(Sp.gameObject,iTween.Hash("x",7.06f,"time",2.5f,"easetype",iTween.EaseType.easeInOutElastic,"oncomplete","MoveBack","oncompletetarget",transform.gameObject));

@@ -52,7 +52,7 @@ public class LevelSelectionSceneScript : MonoBehaviour {
             // leveltobeload. leveltobeload starts at 0.
             for (int i = 0; i < LevelPictures.Length; i++)
             {
-                if (hit.collider.gameObject == LevelPictures[i].gameObject && !IsShowLevelLockDialogue)
+                if (hit.collider.gameObject == LevelPictures[i] && !IsShowLevelLockDialogue)
                 {
                     audio.PlayOneShot(sound_touch);
                     ActivatePointer(i);
@@ -139,7 +139,7 @@ public class LevelSelectionSceneScript : MonoBehaviour {
     {
        // Turns the pointer toward the target in the XY plane, then tweens it there over 0.7 s.
        Pointer.transform.rotation = Quaternion.LookRotation(Vector3.forward, LevelPictures[objectindex].transform.position - Pointer.transform.position);
-       iTween.MoveTo(Pointer.gameObject, iTween.Hash("position", LevelPictures[objectindex].transform.position, "time", 0.7f));
+       iTween.MoveTo(Pointer, iTween.Hash("position", LevelPictures[objectindex].transform.position, "time", 0.7f));
     
     }
 }

@@ -28,8 +28,7 @@ public class Timer : MonoBehaviour {
 			GameObject.Find ("FlightCamera").GetComponent<GameController> ().GameOverMessage (1);
 		}
 		if (!isPaused && !GameController.isGameover) {
-			int temp = GameController.timePerLevel [Application.loadedLevel-2] -(int)this.seconds;
-			TM.text = temp.ToString ();
+			TM.text = (GameController.timePerLevel [Application.loadedLevel-2] -(int)this.seconds).ToString ();
 			PlayerPrefs.SetInt ("time",(int)this.seconds);
 		}
 	}
